@@ -16,7 +16,7 @@ public class Spawner : MonoBehaviour
     // Tempo entre spawns (diminui spawnTimeReduce a cada spawn, sem passar de minSpawnTime)
     public float timeBetweenSpawns, spawnTimeReduce, minSpawnTime;
     // Variáveis que serão definidas randomicamente, responsáveis pelos nascimentos dos inimigos
-    private int spawnType, previousSpawnType, frequency;
+    private int spawnType, previousSpawnType = -1, frequency;
     private int mat1, mat2, mat3, randomPoint, randomPoint2;
     private GameObject actObstacle;
 
@@ -34,14 +34,11 @@ public class Spawner : MonoBehaviour
             do
             {
                 // The integer Random.Range excludes the upper bound, giving 0 to 3.
-                // previousSpawnType starts at 0, so the first type is never Spawn0.
                 spawnType = Random.Range(0, 4);
             } while(spawnType == previousSpawnType);
-            // The same exclusive bound applies to frequency, so minFrequency 2 and maxFrequency 5
-            // give 2, 3 or 4 spawns.
             previousSpawnType = spawnType;
             // Frequência relativamente aleatória
-            frequency = Random.Range(minFrequency, maxFrequency);
+            frequency = Random.Range(minFrequency, maxFrequency + 1);
         }
 
         // Método de spawn escolhido
@@ -56,10 +53,10 @@ public class Spawner : MonoBehaviour
 
         // Variáveis de controle do método de spawn
         frequency--;
-        // The pause only shrinks while the result stays at or above the floor. With 1.0, 0.3 and
-        // 0.5 it goes 1.0, 0.7 and then stays 0.7, so the floor itself may never be reached.
         if(timeBetweenSpawns - spawnTimeReduce >= minSpawnTime)
             timeBetweenSpawns -= spawnTimeReduce;
+        else
+            timeBetweenSpawns = minSpawnTime;
 
         // Fica repetindo o spawn após o certo tempo entre spawns
         Invoke("Spawn", timeBetweenSpawns);
