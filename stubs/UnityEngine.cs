@@ -29,11 +29,11 @@ public class Object
 {
     public string name;
 
-    // A new live object, with a copy of each of the original's components, at position
+    // A new live object at position, with its own Transform and a copy of each of the original's other components
     public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
     {
         GameObject clone = new GameObject(original.name);
-        foreach (Component component in original.components.Skip(1))
+        foreach(Component component in original.components.Skip(1))
             clone.Add((Component)component.MemberwiseClone());
         clone.transform.position = position;
         return clone;
@@ -88,7 +88,7 @@ public class Renderer : Component
     {
         get
         {
-            if (sharedMaterial.owner != this)
+            if(sharedMaterial.owner != this)
                 sharedMaterial = new Material { color = sharedMaterial.color, owner = this };
             return sharedMaterial;
         }
@@ -120,16 +120,16 @@ public static class Engine
     public static void Run(float seconds)
     {
         Time.deltaTime = frameTime;
-        for (int frames = (int)System.Math.Round(seconds / frameTime); frames > 0; frames--)
+        for(int frames = (int)System.Math.Round(seconds / frameTime); frames > 0; frames--)
         {
             Time.time = ++frame * frameTime;
             MonoBehaviour[] scripts = Object.FindObjectsOfType<MonoBehaviour>();
-            foreach (var due in invokes.Where(i => i.time <= Time.time).OrderBy(i => i.time).ToList())
+            foreach(var due in invokes.Where(i => i.time <= Time.time).OrderBy(i => i.time).ToList())
             {
                 invokes.Remove(due);
                 Call(due.script, due.method);
             }
-            foreach (MonoBehaviour script in scripts)
+            foreach(MonoBehaviour script in scripts)
                 Call(script, "Update");
         }
     }
