@@ -53,7 +53,7 @@ public static class Program
         {
             foreach(GameObject spawned in Object.FindObjectsOfType<GameObject>().Where(seen.Add))
                 System.Console.WriteLine($"{Time.time,6:0.00}s {spawned.name,-12} x={spawned.transform.position.x,5:0.00} "
-                    + $"{spawned.GetComponent<Renderer>().material.color}" + (spawned.GetComponent<HorizontalMovement>() != null ? " moving" : ""));
+                    + $"{spawned.GetComponent<Renderer>().sharedMaterial.color}" + (spawned.GetComponent<HorizontalMovement>() != null ? " moving" : ""));
             if(Time.time >= seconds)
                 break;
         }
